@@ -1,0 +1,7 @@
+namespace Welmetro.Entities.Request
+{
+    public class RequestEditPurchaseAndDetail
+    {
+        public int PurchaseId { get; set; }
+    }
+}

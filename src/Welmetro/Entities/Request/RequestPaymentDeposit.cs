@@ -1,0 +1,8 @@
+namespace Welmetro.Entities.Request
+{
+    public class RequestPaymentDeposit
+    {
+        public int PurchaseId { get; set; }
+        public string PaymentImage { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welmetro.Entities
+{
+    public class ResponseSavePurchase
+    {
+        public int PurchaseId { get; set; }
+    }
+}
