@@ -47,7 +47,7 @@ namespace BraroMex.Tests
         [Fact]
         public async Task RequestWithoutTokenIsUnauthorized()
         {
-            var response = await Factory.CreateClient().PostAsJsonAsync("/v1/Purchase/GetPurchaseForAdmin", new { page = 1, pageSize = 1 });
+            var response = await Factory.CreateClient().PostAsJsonAsync("/v1/Purchase/SavePurchase", new { });
             Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
         }
 
