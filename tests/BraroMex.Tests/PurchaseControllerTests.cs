@@ -165,6 +165,9 @@ namespace BraroMex.Tests
             var empty = await client.PostAsync("/v1/Purchase/SavePaymentImage", new MultipartFormDataContent { { new StringContent("x"), "other" } });
             Assert.Equal(HttpStatusCode.BadRequest, empty.StatusCode);
             Assert.Contains("No image uploaded", await empty.Content.ReadAsStringAsync());
+
+            var page = await client.PostAsync("/v1/Purchase/SavePaymentImage", new MultipartFormDataContent { { new ByteArrayContent(bytes), "imageFile", "receipt.html" } });
+            Assert.Equal(HttpStatusCode.BadRequest, page.StatusCode);
         }
 
         [Fact]

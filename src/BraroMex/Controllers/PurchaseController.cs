@@ -180,7 +180,7 @@ namespace BraroMex.Controllers
         {
             try
             {
-                if (imageFile != null && imageFile.Length > 0)
+                if (imageFile != null && imageFile.Length > 0 && new[] { ".jpg", ".jpeg", ".png", ".gif", ".webp" }.Contains(Path.GetExtension(imageFile.FileName).ToLower()))
                 {
                     // Guarda la imagen en el servidor
                     var uploadsFolder = Path.Combine(Directory.GetCurrentDirectory(), "StaticFiles/PaymentImg");
