@@ -56,7 +56,7 @@ namespace BraroMex.Tests
         {
             var before = State();
 
-            var (status, body) = await Post("SavePurchase", new { userId = 2, storeId = 1, typePurchaseId = 1, products = new[] { new { productId = 1, quantity = 1000 } } });
+            var (status, body) = await Post("SavePurchase", new { userId = 2, storeId = 1, typePurchaseId = 1, products = new[] { new { productId = 1, quantity = before.Stock1 }, new { productId = 1, quantity = before.Stock1 } } });
 
             Assert.Equal(HttpStatusCode.InternalServerError, status);
             Assert.Equal("Insufficient stock for product 1", body.GetProperty("message").GetString());

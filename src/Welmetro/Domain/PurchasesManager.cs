@@ -7,8 +7,11 @@ namespace Welmetro.Domain
     public class PurchasesManager(PurchaseDAL purchaseDAL, StoreInventoryDAL storeInventoryDAL, UserNetworkDAL userNetworkDAL, ProductDAL productDAL, UserCommissionDAL userCommissionDAL, MovementOfCommitteesDAL movementOfCommitteesDAL,
         ApplicationLogDAL applicationLogDAL, PromotionDAL promotionDAL, TypePurchaseDAL typePurchaseDAL, UserDAL userDAL, TravelPointsDAL travelPointsDAL)
     {
+        private static readonly Lock stockLock = new();
+
         public ResponseSavePurchase SavePurchase(RequestPurchases request)
         {
+            using var stockScope = stockLock.EnterScope();
             try
             {
                 var typePurchase = typePurchaseDAL.GetTypePurchase(request.TypePurchaseId);
@@ -36,7 +39,7 @@ namespace Welmetro.Domain
                         return null;
                     }
 
-                    if (storeInventoryDAL.GetStock(request.StoreId, item.ProductId) < item.Quantity)
+                    if (storeInventoryDAL.GetStock(request.StoreId, item.ProductId) < item.Quantity + purchase.Details.Where(d => d.ProductId == item.ProductId).Sum(d => d.Quantity))
                     {
                         throw new Exception("Insufficient stock for product " + item.ProductId);
                     }
@@ -92,6 +95,7 @@ namespace Welmetro.Domain
 
         public void DeletePurchase(RequestDeletePurchase request)
         {
+            using var stockScope = stockLock.EnterScope();
             var purchase = GetPurchase(request.PurchaseId);
             foreach (var detail in purchase.Details)
             {
